@@ -447,8 +447,7 @@ public class Menu : MonoBehaviour {
 
 	public void BuyHero()
 	{
-		// This needs strictly more coins than the price; holding exactly the price is not enough.
-		if (PlayerPrefs.GetInt ("coin") > hero [heroType].price) {
+		if (PlayerPrefs.GetInt ("coin") >= hero [heroType].price) {
 			PlayerPrefs.SetInt ("hero" + heroType, 1);
 			PlayerPrefs.SetInt ("coin", PlayerPrefs.GetInt ("coin") - hero [heroType].price);
 			SetCoinText ();
