@@ -71,7 +71,7 @@ namespace UnityEngine
 			foreach (var behaviour in Behaviours(scene).Where(b => b.enabled && b.started))
 				Call(behaviour, "Update");
 			foreach (var routine in routines.ToArray())
-				if (routine.frame < frame && routine.until <= time && routines.Contains(routine))
+				if (routine.frame < frame && routine.until <= time)
 					Step(routine);
 			foreach (var load in loads.ToArray()) {
 				load.progress = 0.9f;
