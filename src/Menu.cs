@@ -129,8 +129,8 @@ public class Menu : MonoBehaviour {
 
 	void Update()
 	{
-		// Pressing D erases every saved PlayerPrefs key, including coins, upgrades and heroes.
-		if (Input.GetKeyDown (KeyCode.D)) 
+		// In a development build, pressing D erases every saved PlayerPrefs key, including coins, upgrades and heroes.
+		if (Debug.isDebugBuild && Input.GetKeyDown (KeyCode.D)) 
 		{
 			PlayerPrefs.DeleteAll ();
 		}

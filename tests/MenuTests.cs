@@ -13,6 +13,7 @@ public class MenuTests
 	public MenuTests()
 	{
 		Time.timeScale = 1f;
+		Engine.DevelopmentBuild = false;
 		PlayerPrefs.DeleteAll();
 		Scenes.Register();
 		Engine.LoadScene(0);
@@ -228,12 +229,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void PressingDErasesAllProgress()
+	public void PressingDErasesAllProgressInADevelopmentBuildOnly()
 	{
 		PlayerPrefs.SetInt("coin", 500);
 		Open();
+		Engine.Press(KeyCode.D);
 		Engine.Frame();
 		Assert.Equal(500, PlayerPrefs.GetInt("coin"));
+		Engine.DevelopmentBuild = true;
 		Engine.Press(KeyCode.D);
 		Engine.Frame();
 		Assert.Equal(0, PlayerPrefs.GetInt("coin"));

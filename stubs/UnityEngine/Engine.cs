@@ -11,6 +11,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 1f / 60f;
+		/// <summary>The host runs the game as a release build unless it sets this.</summary>
+		public static bool DevelopmentBuild;
 		public static readonly List<GameObject> Objects = new List<GameObject>();
 		public static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();

@@ -85,6 +85,7 @@ namespace UnityEngine
 	public static class Screen { public static int width = 1280, height = 720; }
 	public static class Time { public static float timeScale = 1f; }
 	public enum KeyCode { D }
+	public static class Debug { public static bool isDebugBuild => Engine.DevelopmentBuild; }
 	public static class Input { public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key); }
 
 	/// <summary>Saved ints, kept in memory for the run; an unset key reads 0.</summary>
